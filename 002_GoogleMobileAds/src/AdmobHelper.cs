@@ -1,0 +1,75 @@
+using UnityEngine;
+using GoogleMobileAds.Api;
+
+/// <summary>
+/// Keeps one persistent instance; a later copy destroys itself in Start before touching any ad
+/// objects.
+/// </summary>
+public class AdmobHelper : MonoBehaviour {
+    private const string appId = "ca-app-pub-0000000000000000~0000000000";
+    private const string adBlock = "ca-app-pub-0000000000000000/0000000000";
+    private const string videoBlock = "ca-app-pub-0000000000000000/0000000001";
+    public InterstitialAd interstitial;
+    public RewardBasedVideoAd rewardBasedVideo;
+    public BannerView bannerView;
+    public static AdmobHelper instance;
+    public void Start() {
+        if (instance != null) {
+            Destroy(gameObject);
+            return;
+        }
+        instance = this;
+        DontDestroyOnLoad(this);
+
+        MobileAds.Initialize(appId);
+        interstitial = new InterstitialAd(adBlock);
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        RequestAD ();
+    }
+    /// <summary>
+    /// Each call with autoShow adds another OnAdLoaded handler and none is removed, so later loads
+    /// show the video once per handler added.
+    /// </summary>
+    public void RequestVideo(bool autoShow)
+    {
+        AdRequest request = new AdRequest.Builder().Build();
+        rewardBasedVideo.LoadAd(request, videoBlock);
+        if (autoShow)
+        {
+            rewardBasedVideo.OnAdLoaded += (sender, e) =>
+            {
+                rewardBasedVideo.Show();
+            };
+        }
+    }
+    /// <summary>
+    /// The interstitial is created once in Start, so this must not run before Start has set it.
+    /// </summary>
+    public void RequestAD()
+    {
+        AdRequest request = new AdRequest.Builder().Build();
+        interstitial.LoadAd (request);
+    }
+    /// <summary>
+    /// bannerView is never assigned here; it must be set from elsewhere before this is called.
+    /// </summary>
+    public void RequestBanner()
+    {
+        AdRequest request = new AdRequest.Builder().Build();
+        bannerView.LoadAd(request);
+    }
+    public void ShowVideo()
+    {
+        if (rewardBasedVideo.IsLoaded())
+        {
+            rewardBasedVideo.Show();
+        }
+    }
+    public void ShowAD()
+    {
+        if (interstitial.IsLoaded())
+        {
+            interstitial.Show();
+        }
+    }
+}
