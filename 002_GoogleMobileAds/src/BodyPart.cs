@@ -44,11 +44,11 @@ public class BodyPart : MonoBehaviour {
             }
             // allowGetDamage is false while the Damage coroutine runs, so repeated contacts in
             // that window are ignored.
-            if (allowGetDamage && GameController.instance.xRay.currentState == XRay.xRayState.Wait)
+            if (allowGetDamage && GameController.instance.xRay.currentState == XRay.XRayState.Normal)
             {
                 if (allowXRay)
                 {
-                    if (collision.rigidbody.velocity.magnitude > 30 && GameController.instance.xRay.currentState == XRay.xRayState.Wait)
+                    if (collision.rigidbody.velocity.magnitude > 30 && GameController.instance.xRay.currentState == XRay.XRayState.Normal)
                     {
                         //Play XRay
                         if (GameSettings.Instance.blood && GameSettings.Instance.effects)

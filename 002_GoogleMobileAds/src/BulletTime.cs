@@ -50,7 +50,7 @@ public class BulletTime : MonoBehaviour {
             {
                 // Single-player slow motion does not start while an x-ray is playing or slow
                 // motion is already on.
-                if (currentState == BulletState.Normal && GameController.instance.xRay.currentState == XRay.xRayState.Wait)
+                if (currentState == BulletState.Normal && GameController.instance.xRay.currentState == XRay.XRayState.Normal)
                 {
                     //If single LOCAL
                     bulletTimer = time;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenmeFen.RGP2D;
 using System.Collections;
 
 public class CharacterPearks : MonoBehaviour 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenmeFen.RGP2D;
 
 public class ObjectFollow : MonoBehaviour
 {

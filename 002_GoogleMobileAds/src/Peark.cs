@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ZenmeFen.RGP2D;
 
 public class Peark : MonoBehaviour 
 {

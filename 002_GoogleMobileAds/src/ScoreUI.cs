@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using ZenmeFen.RGP2D;
 using UnityEngine.SceneManagement;
 
 public class ScoreUI : MonoBehaviour 

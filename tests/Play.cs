@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>One run of the example, as the program starts it, with its own PlayerPrefs file.</summary>
+public sealed class Play : IDisposable
+{
+    public readonly List<string> Log = new List<string>();
+    public readonly string PrefsPath;
+
+    public Play(string start = "Preloader", bool mobile = false, string prefsPath = null)
+    {
+        PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+        Engine.Log = Log.Add;
+        Host.Start(PrefsPath, mobile, start);
+    }
+
+    /// <summary>A new start of the game on the same PlayerPrefs file.</summary>
+    public Play Restart(string start = "Preloader") { return new Play(start, false, PrefsPath); }
+
+    public void Do(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
+    public GameObject Find(string path) { return Engine.Find(path); }
+    public T Get<T>(string path) { return Find(path).GetComponent<T>(); }
+
+    public void Dispose() { File.Delete(PrefsPath); }
+}
