@@ -52,9 +52,10 @@ public static class Host
         using (var input = file == null ? Console.In : new StreamReader(file))
         {
             string line;
-            while (!Engine.QuitRequested && (line = input.ReadLine()) != null) Execute(line);
+            while (!Engine.HasQuit && (line = input.ReadLine()) != null) Execute(line);
         }
-        if (Engine.QuitRequested) Console.WriteLine("[quit]");
+        if (Engine.QuitRequested && !Engine.HasQuit) Engine.Frame();
+        if (Engine.HasQuit) Console.WriteLine("[quit]");
         return 0;
     }
 

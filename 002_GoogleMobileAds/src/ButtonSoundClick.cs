@@ -11,9 +11,9 @@ public class ButtonSoundClick : MonoBehaviour
 	private void Awake () 
 	{
 		btn = this.GetComponent<Button>();
-		// The listener body is empty, so clicks play nothing.
 		btn.onClick.AddListener(()=>
 		{
+			AudioSource.PlayClipAtPoint(clip, transform.position);
         });
 	}
 }

@@ -337,6 +337,8 @@ namespace UnityEngine
         /// <summary>Counts the fresh players that Reset has made.</summary>
         public static int Generation { get; private set; }
         public static bool QuitRequested { get; internal set; }
+        /// <summary>The player has quit: OnApplicationQuit has been sent and every object destroyed.</summary>
+        public static bool HasQuit { get; private set; }
         public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
 
         /// <summary>Runs the action at the start of the next frame, as a plug-in's callback would arrive.</summary>
@@ -358,7 +360,7 @@ namespace UnityEngine
             foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
             Generation++;
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); scenes.Clear(); prefabs.Clear();
-            later.Clear(); pending = null; pendingScene = null; ActiveScene = null; QuitRequested = false; fixedSteps = 0; fixedTimer = 0;
+            later.Clear(); pending = null; pendingScene = null; ActiveScene = null; QuitRequested = HasQuit = false; fixedSteps = 0; fixedTimer = 0;
             Time.Reset(); Input.Reset(); Physics2D.ignored.Clear(); GUI.labels.Clear(); Random.InitState(1);
         }
 
@@ -400,7 +402,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int i = 0, n = (int)Math.Round(seconds / FrameStep); i < n && !QuitRequested; i++) Frame();
+            for (int i = 0, n = (int)Math.Round(seconds / FrameStep); i < n && !HasQuit; i++) Frame();
         }
 
         static IEnumerable<MonoBehaviour> Live()
@@ -463,6 +465,7 @@ namespace UnityEngine
             {
                 foreach (var b in behaviours.ToList().Where(b => !b.destroyed)) b.Call("OnApplicationQuit");
                 foreach (var g in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(g);
+                HasQuit = true;
             }
             else if (pendingScene != null)
             {
