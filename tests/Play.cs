@@ -21,7 +21,21 @@ public sealed class Play : IDisposable
     /// <summary>A new start of the game on the same PlayerPrefs file.</summary>
     public Play Restart(string start = "Preloader") { return new Play(start, false, PrefsPath); }
 
-    public void Do(params string[] commands) { foreach (var c in commands) Host.Execute(c); }
+    /// <summary>From the menu, GameController.LoadLevel, as a level button does.</summary>
+    public Play Enter(string scene)
+    {
+        Do("send GameController LoadLevel " + scene, "wait 2.1");
+        return this;
+    }
+
+    /// <summary>Return, then the countdown: the fight is on.</summary>
+    public Play Fight()
+    {
+        Do("key Return", "wait 3.5");
+        return this;
+    }
+
+    public Play Do(params string[] commands) { foreach (var c in commands) Host.Execute(c); return this; }
     public GameObject Find(string path) { return Engine.Find(path); }
     public T Get<T>(string path) { return Find(path).GetComponent<T>(); }
 

@@ -35,9 +35,9 @@ public class GameCamera : MonoBehaviour
             }
 
             sp /= targets.Count;
-            // Clamp takes maxSize as the lower bound, so with the defaults z stays between -10 and
-            // 10; the computed value is always negative, landing between -10 and 0.
-            sp.z = Mathf.Clamp(-deltaZ - Mathf.Abs(deltaY), maxSize, minSize);
+            // Clamp keeps z between minSize and maxSize, -10 and 10 with the defaults; the computed
+            // value is always negative, landing between -10 and 0.
+            sp.z = Mathf.Clamp(-deltaZ - Mathf.Abs(deltaY), minSize, maxSize);
 
             // Smoothing uses the fixed step even though this runs in LateUpdate, so the follow
             // rate does not scale with frame time.

@@ -67,10 +67,10 @@ public class MainGame : GameController
 
         // Stores nextLevelID - 1 opened levels only when the saved value is lower than
         // nextLevelID.
-        var openedLevels = PlayerPrefs.GetInt("OpenedLevels");
+        var openedLevels = PlayerPrefs.GetInt(levelNames);
         if (openedLevels < nextLevelID)
         {
-            PlayerPrefs.SetInt("OpenedLevels", nextLevelID - 1);
+            PlayerPrefs.SetInt(levelNames, nextLevelID - 1);
             PlayerPrefs.Save();
         }
     }
