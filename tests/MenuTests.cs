@@ -110,6 +110,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void ALevelButtonLoadsItsLevelBehindTheLoadingScreen()
+    {
+        using (var play = new Play())
+        {
+            play.Do("send MainMenu OpenLevels", "wait 1.1", "send Level1 OnClick", "wait 1");
+            Assert.Equal("Show", play.Get<Animator>("Loading").state);
+            Assert.Equal(1, PlayerPrefs.GetInt("ArenaShowedADS"));
+            play.Do("wait 1.1");
+            Assert.Equal("Level1", Engine.ActiveScene);
+        }
+    }
+
+    [Fact]
     public void BuyingALevelPackNeedsTheMoney()
     {
         using (var play = new Play())

@@ -1,0 +1,50 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ArenaTests
+{
+    static GameObject[] Spawned() { return Engine.Components<CharacterParams>().Where(c => c.name == "Enemy(Clone)").Select(c => c.gameObject).ToArray(); }
+
+    [Fact]
+    public void WavesSpawnOnTimeAndOnEveryKill()
+    {
+        using (var play = new Play())
+        {
+            play.Do("send MainMenu LoadArena", "wait 1.3");
+            Assert.Equal("Arena", Engine.ActiveScene);
+            play.Fight();
+            Assert.Equal(0, play.Get<CanvasGroup>("Kills").alpha);
+            play.Do("wait 5");
+            Assert.True(play.Get<CanvasGroup>("Kills").alpha > 0.9f);
+            Assert.Empty(Spawned());
+            play.Do("wait 4.6");
+            Assert.Empty(Spawned());
+            play.Do("wait 0.2");
+            var first = Spawned().Single();
+            Assert.Equal(100, first.GetComponent<CharacterParams>().maxHealth);
+            Assert.Equal(150, first.GetComponent<CharacterParams>().movementSpeed);
+            Assert.Contains(first.transform.position.x, new[] { -10f, 0f, 10f });
+            Assert.Equal(10f, first.transform.position.y);
+            Assert.NotNull(first.transform.Find("RightHand/RightHand_Upper/Stick(Clone)"));
+            Assert.Equal(3, play.Get<GameCamera>("CameraController").targets.Count);
+
+            play.Get<CharacterParams>("Enemy1").health = 0;
+            play.Do("hit Enemy1/Spine_Upper Player/RightHand/RightHand_Lower 5");
+            Assert.Equal(2, Spawned().Length);
+            Assert.Equal("1", play.Get<Text>("Kills/Label").text);
+            Assert.Equal("NewKill", play.Get<Animator>("Kills").state);
+            Assert.Equal(2, ((Arena)GameController.instance).currentWave);
+
+            play.Do("wait 0.1");
+            first.GetComponent<CharacterParams>().health = 0;
+            play.Do("hit Enemy(Clone)/Spine_Upper Player/RightHand/RightHand_Lower 5");
+            Assert.InRange(((Arena)GameController.instance).currentWave, 0, 2);
+            Assert.Equal(3, Spawned().Length);
+
+            play.Do("send GameController GoMainMenu", "wait 1.3");
+            Assert.Equal("MainMenu", Engine.ActiveScene);
+        }
+    }
+}

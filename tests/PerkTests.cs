@@ -1,0 +1,62 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PerkTests
+{
+    static Play WithPerks(int count = 1)
+    {
+        var play = new Play();
+        foreach (var perk in new[] { "Bubble", "Armor", "SpeedUP", "Heal", "KillAll", "Weapon" }) PlayerPrefs.SetInt(perk, count);
+        return play.Enter("Level1").Fight();
+    }
+
+    [Fact]
+    public void EachPerkSpendsOneAndDoesItsWork()
+    {
+        using (var play = WithPerks())
+        {
+            var player = play.Get<CharacterParams>("Player");
+            play.Do("key Alpha1", "wait 0.04");
+            Assert.True(play.Find("Player/Bubble").activeSelf);
+            Assert.Equal(0, PlayerPrefs.GetInt("Bubble"));
+            Assert.Equal("0", play.Get<Text>("GameUI/Perks/Bubble/Count").text);
+
+            play.Do("send GameUI/Perks/Armor UsePeark");
+            Assert.Single(new[] { "Armor1", "Armor2" }, a => play.Find("Player/Spine_Upper/" + a).activeSelf);
+
+            player.health = 10;
+            play.Do("send GameUI/Perks/Heal UsePeark");
+            Assert.Equal(100, player.health);
+
+            play.Do("send GameUI/Perks/SpeedUP UsePeark");
+            Assert.Equal(200, player.movementSpeed);
+            Assert.True(play.Get<ParticleSystem>("Player/SpeedEffect").isPlaying);
+
+            play.Do("send GameUI/Perks/KillAll UsePeark");
+            Assert.True(play.Get<CharacterParams>("Enemy1").health < -99999000);
+
+            play.Do("send GameUI/Perks/Weapon UsePeark", "wait 0.04");
+            Assert.Contains("Random weapons", play.Log);
+
+            play.Do("send GameUI/Perks/Heal UsePeark");
+            Assert.Equal("Failed", play.Get<Animator>("GameUI/Perks/Heal").state);
+            Assert.Equal(Color.gray, play.Get<Image>("GameUI/Perks/Heal").color);
+
+            play.Do("wait 15");
+            Assert.False(play.Find("Player/Bubble").activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ASingleUsePerkFailsTheSecondTime()
+    {
+        using (var play = WithPerks(2))
+        {
+            play.Do("send GameUI/Perks/KillAll UsePeark", "send GameUI/Perks/KillAll UsePeark");
+            Assert.Equal(1, PlayerPrefs.GetInt("KillAll"));
+            Assert.Equal("Failed", play.Get<Animator>("GameUI/Perks/KillAll").state);
+        }
+    }
+}
