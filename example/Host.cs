@@ -74,7 +74,7 @@ public static class Host
                 case "axis": Axis(Number(w[1]), Number(w[2])); break;
                 case "send": Send(w[1], w[2], w.Length > 3 ? Argument(string.Join(" ", w.Skip(3))) : null); break;
                 case "hit": Hit(Find(w[1]), Find(w[2]), Number(w[3])); break;
-                case "join": PhotonNetwork.AddPlayer(w[1]); break;
+                case "join": Join(w[1]); break;
                 case "show": Show(Find(w[1])); break;
                 case "prefs": foreach (var p in PlayerPrefs.All) Console.WriteLine(p.Key + " = " + Format(p.Value)); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -115,6 +115,20 @@ public static class Host
             j.HorizintalAxis.Value = h;
             j.VerticalAxis.Value = v;
         }
+    }
+
+    /// <summary>
+    /// Another player joins the room, and its menu does what ours does on joining (UIMPMenu.OnJoinedRoom):
+    /// it publishes its viewID and Ready=false, and every peer reloads its slots.
+    /// </summary>
+    public static void Join(string name)
+    {
+        var player = PhotonNetwork.AddPlayer(name);
+        var menu = Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled);
+        if (menu == null) return;
+        player.CustomProperties["viewID"] = menu.photonView.viewID;
+        player.CustomProperties["Ready"] = false;
+        menu.photonView.RPC("RpcReloadSlots", PhotonTargets.All);
     }
 
     public static void Send(string path, string method, object arg)

@@ -24,6 +24,7 @@ public static class Prefabs
         }
         Engine.AddPrefab("Weapons/Bullet", () => Scenes.Obj("Bullet", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Bullet)));
         Engine.AddPrefab("ScoreCanvas", ScoreCanvas);
+        Engine.AddPrefab("MPPlayer", MPPlayer);
     }
 
     static GameObject WeaponPrefab(Weapon.WeaponType type)
@@ -126,6 +127,16 @@ public static class Prefabs
         Scenes.Set(perks, "bubble", Scenes.Inactive(Scenes.Obj("Bubble", player)));
         Scenes.Set(perks, "explosionEffect", Scenes.Add<ParticleSystem>("SpeedEffect", player));
         Scenes.Set(perks, "waterEffect", Scenes.Add<ParticleSystem>("WaterEffect", player));
+        return player;
+    }
+
+    /// <summary>The networked fighter: its bodies wait, kinematic, for the start of the match.</summary>
+    static GameObject MPPlayer()
+    {
+        var player = Ragdoll("MPPlayer", "Untagged", true);
+        player.AddComponent<PhotonView>();
+        player.AddComponent<CharacterMPController>();
+        foreach (var body in player.GetComponentsInChildren<Rigidbody2D>()) body.isKinematic = true;
         return player;
     }
 

@@ -23,6 +23,25 @@ public class UILobby : Photon.MonoBehaviour
 
     public void ReloadSlots()
     {
+        PhotonPlayer[] players = PhotonNetwork.playerList;
+        for (int i = 0; i < slots.Count; i++)
+        {
+            if (i < players.Length)
+            {
+                slots[i].Reserved = false;
+                SlotData data = new SlotData();
+                object ready = players[i].CustomProperties["Ready"];
+                object viewID = players[i].CustomProperties["viewID"];
+                data.ready = ready != null && (bool)ready;
+                data.playerViewID = viewID != null ? (int)viewID : 0;
+                slots[i].SetData(data);
+            }
+            else
+            {
+                slots[i].ResetSlot();
+                slots[i].Reserved = true;
+            }
+        }
     }
 
     /// <summary>
@@ -52,6 +71,25 @@ public class UILobby : Photon.MonoBehaviour
 
     public void ChangeReadyState()
     {
+        ready = !ready;
+        readyButton.color = ready ? readyColor : unReadyColor;
+
+        ExitGames.Client.Photon.Hashtable propTable = new ExitGames.Client.Photon.Hashtable();
+        propTable.Add("Ready", ready);
+        PhotonNetwork.SetPlayerCustomProperties(propTable);
+
+        photonView.RPC("RpcReloadSlots", PhotonTargets.All);
+
+        if (PhotonNetwork.isMasterClient)
+        {
+            foreach (PhotonPlayer player in PhotonNetwork.playerList)
+            {
+                object playerReady = player.CustomProperties["Ready"];
+                if (playerReady == null || !(bool)playerReady)
+                    return;
+            }
+            photonView.RPC("RpcStartingGame", PhotonTargets.All);
+        }
     }
 
     [PunRPC]
