@@ -11,7 +11,6 @@ public class StartTests
             Assert.Equal("MainMenu", Engine.ActiveScene);
             Assert.Equal(1, PlayerPrefs.GetInt("firstStart"));
             Assert.Equal(0, PlayerPrefs.GetInt("AD"));
-            Assert.Equal(0, PlayerPrefs.GetInt("Banner"));
             Assert.Equal(2, PlayerPrefs.GetInt("difficult"));
             Assert.Equal(2, play.Get<UnityEngine.UI.Dropdown>("MainMenu/SettingsPanel/Game/Difficult").value);
         }

@@ -9,6 +9,7 @@ public class AdmobHelper : MonoBehaviour {
     private const string appId = "ca-app-pub-0000000000000000~0000000000";
     private const string adBlock = "ca-app-pub-0000000000000000/0000000000";
     private const string videoBlock = "ca-app-pub-0000000000000000/0000000001";
+    private const string bannerBlock = "ca-app-pub-0000000000000000/0000000002";
     public InterstitialAd interstitial;
     public RewardBasedVideoAd rewardBasedVideo;
     public BannerView bannerView;
@@ -51,10 +52,11 @@ public class AdmobHelper : MonoBehaviour {
         interstitial.LoadAd (request);
     }
     /// <summary>
-    /// bannerView is never assigned here; it must be set from elsewhere before this is called.
+    /// Creates the banner at the bottom of the screen, then loads it.
     /// </summary>
     public void RequestBanner()
     {
+        bannerView = new BannerView(bannerBlock, AdSize.Banner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
     }

@@ -375,6 +375,7 @@ public class GameSettings : MonoBehaviour
 
     public void ShowBanner()
     {
+        AdmobHelper.instance.RequestBanner();
     }
 
 }

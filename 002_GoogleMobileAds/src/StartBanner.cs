@@ -26,9 +26,9 @@ public class StartBanner : MonoBehaviour
 		WWW w = new WWW(bannersURL);
 		yield return w;
 		
-		// The last three bytes of the download are dropped before decoding, so the text is assumed
-		// to end with a three-byte trailer.
-		string line2 = Encoding.UTF8.GetString(w.bytes, 0, w.bytes.Length - 3);
+		// The first three bytes of the download, the UTF-8 byte order mark, are skipped before
+		// decoding.
+		string line2 = Encoding.UTF8.GetString(w.bytes, 3, w.bytes.Length - 3);
 
 		// Entries are separated by "---"; within an entry the first line is the image address and
 		// the second is the click-through address.

@@ -40,7 +40,13 @@ namespace GoogleMobileAds.Api
         {
             adUnitId = unit;
             Debug.Log("[ads] loaded " + unit);
-            Engine.Later(() => { loaded = true; if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty); });
+            Engine.Later(Loaded);
+        }
+
+        protected void Loaded()
+        {
+            loaded = true;
+            if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
         }
 
         public bool IsLoaded() { return loaded; }
@@ -71,10 +77,15 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId) { Load(adUnitId); }
     }
 
-    /// <summary>A banner shows itself once loaded.</summary>
+    /// <summary>A banner is loaded at once and shows itself.</summary>
     public class BannerView : Ad
     {
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) { Load(adUnitId); OnAdLoaded += (s, e) => Show(); }
+        public void LoadAd(AdRequest request)
+        {
+            Debug.Log("[ads] loaded " + adUnitId);
+            Loaded();
+            Show();
+        }
     }
 }

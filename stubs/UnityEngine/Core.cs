@@ -449,7 +449,7 @@ namespace UnityEngine
             Resume(c => c.frame < Time.frameCount && (c.wait == null
                 || (c.wait is WaitForSeconds && Time.time >= c.until - 1e-6)
                 || (c.wait is WaitForSecondsRealtime && Time.unscaledTime >= c.until - 1e-6)
-                || (c.wait is WWW && ((WWW)c.wait).isDone)
+                || (c.wait is WWW && ((WWW)c.wait).Finish())
                 || (c.wait is Coroutine && ((Coroutine)c.wait).done)));
             foreach (var b in Live()) if (b.started) b.Call("LateUpdate");
             GUI.labels.Clear();
@@ -517,9 +517,10 @@ namespace UnityEngine
         {
             if (obj.destroyed) return;
             var go = obj as GameObject;
+            var comp = obj as Component;
+            if (go == null && comp == null) { obj.destroyed = true; return; }
             if (go == null)
             {
-                var comp = (Component)obj;
                 Teardown(comp);
                 comp.gameObject.components.Remove(comp);
                 return;

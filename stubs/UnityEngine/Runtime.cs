@@ -115,14 +115,22 @@ namespace UnityEngine
     public class WaitForFixedUpdate : YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
 
-    /// <summary>A real HTTP GET; the standard http_proxy setting applies.</summary>
+    /// <summary>A real HTTP GET; the standard http_proxy setting, read at each request, applies.</summary>
     public class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly System.Threading.Tasks.Task<byte[]> download;
         Texture2D loaded;
-        public WWW(string url) { download = client.GetByteArrayAsync(url); }
+        public WWW(string url)
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+            var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+            if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(proxy);
+            var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+            download = client.GetByteArrayAsync(url);
+        }
         public bool isDone { get { return download.IsCompleted; } }
+        /// <summary>Simulated frames take no real time, so a coroutine's next frame waits for the real download.</summary>
+        internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
         public string error { get { return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
         public byte[] bytes
         {
