@@ -124,3 +124,22 @@ public class LevelTests
         }
     }
 }
+
+public class FollowerTests
+{
+    [Fact]
+    public void FollowersTrackTheirTargets()
+    {
+        using (var play = new Play().Enter("Level2").Fight())
+        {
+            var title = play.Get<Text>("Title");
+            var before = title.color;
+            play.Do("axis 1 0", "wait 0.5");
+            Assert.NotEqual(before, title.color);
+            var head = play.Find("Player/Head").transform.position;
+            Assert.True((play.Find("HealthCanvas").transform.position - (head + new Vector3(0, 2, 0))).magnitude < 5);
+            Assert.True((play.Find("Light").transform.position - play.Find("Player/Spine_Upper").transform.position).magnitude < 1);
+            Assert.True(Physics2D.GetIgnoreCollision(play.Get<Collider2D>("Wall"), play.Get<Collider2D>("Player/Head")));
+        }
+    }
+}
