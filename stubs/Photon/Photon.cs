@@ -20,7 +20,7 @@ public enum DisconnectCause { DisconnectByServerUserLimit, ExceptionOnConnect, D
 public class PhotonMessageInfo { }
 public class PhotonStream { }
 
-public class RoomOptions { public byte MaxPlayers; }
+public class RoomOptions { }
 
 public class TypedLobby
 {
@@ -33,7 +33,6 @@ public class PhotonPlayer
     public string NickName;
     public readonly ExitGames.Client.Photon.Hashtable CustomProperties = new ExitGames.Client.Photon.Hashtable();
     public PhotonPlayer(int id, string nickName) { ID = id; NickName = nickName; }
-    public bool IsLocal { get { return this == PhotonNetwork.player; } }
     public bool IsMasterClient { get { return this == PhotonNetwork.masterClient; } }
     public override string ToString() { return "#" + ID + " '" + NickName + "'"; }
 }
@@ -208,5 +207,5 @@ namespace ExitGames.Client.Photon
         }
     }
 
-    public class OperationResponse { public byte OperationCode; public short ReturnCode; }
+    public class OperationResponse { }
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
         public static int frameCount;
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         internal static void Reset()
         {
             time = deltaTime = unscaledTime = unscaledDeltaTime = fixedUnscaledDeltaTime = 0;
@@ -82,7 +81,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void Save()
         {
             if (path == null) return;
@@ -116,7 +114,7 @@ namespace UnityEngine
     public class WaitForEndOfFrame : YieldInstruction { }
 
     /// <summary>A real HTTP GET; the standard http_proxy setting, read at each request, applies.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly System.Threading.Tasks.Task<byte[]> download;
         Texture2D loaded;
@@ -131,7 +129,6 @@ namespace UnityEngine
         public bool isDone { get { return download.IsCompleted; } }
         /// <summary>Simulated frames take no real time, so a coroutine's next frame waits for the real download.</summary>
         internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
-        public string error { get { return download.IsFaulted ? download.Exception.InnerException.Message : null; } }
         public byte[] bytes
         {
             get
@@ -152,7 +149,6 @@ namespace UnityEngine
             }
         }
         static int BigEndian(byte[] b, int i) { return b[i] << 24 | b[i + 1] << 16 | b[i + 2] << 8 | b[i + 3]; }
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
@@ -170,7 +166,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -178,7 +173,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Happens at the end of the frame.</summary>
         public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
         public static void LoadScene(int sceneBuildIndex) { Engine.pendingScene = Engine.SceneName(sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene, buildIndex = Engine.SceneIndex(Engine.ActiveScene) }; }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
     }
 }
 
@@ -188,7 +183,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) { listeners.Add(call); }
-        public void RemoveListener(Action call) { listeners.Remove(call); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
 }
