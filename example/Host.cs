@@ -55,6 +55,7 @@ public static class Host
             while (!Engine.HasQuit && (line = input.ReadLine()) != null) Execute(line);
         }
         if (Engine.QuitRequested && !Engine.HasQuit) Engine.Frame();
+        PlayerPrefs.Save();
         if (Engine.HasQuit) Console.WriteLine("[quit]");
         return 0;
     }

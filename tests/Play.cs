@@ -19,7 +19,11 @@ public sealed class Play : IDisposable
     }
 
     /// <summary>A new start of the game on the same PlayerPrefs file.</summary>
-    public Play Restart(string start = "Preloader") { return new Play(start, false, PrefsPath); }
+    public Play Restart(string start = "Preloader")
+    {
+        PlayerPrefs.Save();
+        return new Play(start, false, PrefsPath);
+    }
 
     /// <summary>From the menu, GameController.LoadLevel, as a level button does.</summary>
     public Play Enter(string scene)

@@ -465,6 +465,7 @@ namespace UnityEngine
             {
                 foreach (var b in behaviours.ToList().Where(b => !b.destroyed)) b.Call("OnApplicationQuit");
                 foreach (var g in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(g);
+                PlayerPrefs.Save();
                 HasQuit = true;
             }
             else if (pendingScene != null)

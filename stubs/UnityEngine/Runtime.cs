@@ -50,7 +50,7 @@ namespace UnityEngine
         public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
     }
 
-    /// <summary>Kept in one text file, a key a line; Path says where.</summary>
+    /// <summary>Kept in one text file, a key a line; Path says where. Written by Save and on quit, as in Unity.</summary>
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -74,7 +74,7 @@ namespace UnityEngine
         public static IEnumerable<KeyValuePair<string, object>> All { get { return values.OrderBy(v => v.Key, StringComparer.Ordinal); } }
 
         static T Get<T>(string key, T defaultValue) { object v; return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue; }
-        static void Set(string key, object value) { values[key] = value; Save(); }
+        static void Set(string key, object value) { values[key] = value; }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
