@@ -26,7 +26,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     /// <summary>What every kind of ad does here.</summary>
     public abstract class Ad

@@ -11,11 +11,11 @@ using UnityEngine;
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, MasterClient, AllViaServer }
 
-public enum ClientState { Uninitialized, PeerCreated, ConnectingToMasterserver, ConnectedToMaster, JoinedLobby, Joining, Joined, Leaving, Disconnected }
+public enum ClientState { PeerCreated, ConnectedToMaster, Joined }
 
-public enum DisconnectCause { DisconnectByServerUserLimit, ExceptionOnConnect, DisconnectByServerTimeout, DisconnectByServerLogic, Exception, InvalidAuthentication, MaxCcuReached, InvalidRegion }
+public enum DisconnectCause { }
 
 public class PhotonMessageInfo { }
 public class PhotonStream { }
@@ -52,9 +52,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        bool local = target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered
-            && (target != PhotonTargets.MasterClient || PhotonNetwork.isMasterClient);
-        if (!local) return;
+        if (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient) return;
         foreach (var b in gameObject.GetComponents<UnityEngine.MonoBehaviour>())
             foreach (var m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                          .Where(m => m.Name == methodName && m.IsDefined(typeof(PunRPC), true) && m.GetParameters().Length == parameters.Length))

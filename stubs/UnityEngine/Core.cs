@@ -339,7 +339,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         /// <summary>The player has quit: OnApplicationQuit has been sent and every object destroyed.</summary>
         public static bool HasQuit { get; private set; }
-        public static IEnumerable<string> SceneNames { get { return scenes.Select(s => s.Key); } }
 
         /// <summary>Runs the action at the start of the next frame, as a plug-in's callback would arrive.</summary>
         public static void Later(Action action) { later.Add(action); }
@@ -361,7 +360,7 @@ namespace UnityEngine
             Generation++;
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); scenes.Clear(); prefabs.Clear();
             later.Clear(); pending = null; pendingScene = null; ActiveScene = null; QuitRequested = HasQuit = false; fixedSteps = 0; fixedTimer = 0;
-            Time.Reset(); Input.Reset(); Physics2D.ignored.Clear(); GUI.labels.Clear(); Random.InitState(1);
+            Time.Reset(); Input.Reset(); Physics2D.ignored.Clear(); GUI.labels.Clear(); Random.InitState(Environment.TickCount);
         }
 
         /// <summary>Runs build with Awake held back until the whole hierarchy exists, as Unity's loader does.</summary>

@@ -126,7 +126,6 @@ namespace UnityEngine
             var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
             download = client.GetByteArrayAsync(url);
         }
-        public bool isDone { get { return download.IsCompleted; } }
         /// <summary>Simulated frames take no real time, so a coroutine's next frame waits for the real download.</summary>
         internal bool Finish() { try { download.Wait(); } catch (AggregateException) { } return true; }
         public byte[] bytes

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.UI: plain components whose values the scripts and the host set and read.
+// Stand-in for UnityEngine.UI: plain components whose values the scripts and the host set and read;
+// also the post-processing and volumetric-light renderers, plain behaviours.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
