@@ -178,6 +178,8 @@ public static class Host
         if (body != null) s.Add("body=" + body.bodyType + " position=" + body.position);
         var animator = go.GetComponent<Animator>();
         if (animator != null) s.Add("animator=" + animator.state);
+        var disabled = go.GetComponents<Behaviour>().Where(b => !b.enabled).Select(b => b.GetType().Name).ToList();
+        if (disabled.Count > 0) s.Add("disabled=" + string.Join(",", disabled));
         Console.WriteLine(string.Join(" ", s));
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i), depth + 1);
     }

@@ -43,22 +43,25 @@ public static partial class Scenes
 
         Add<Loading>("Loading", null).gameObject.AddComponent<Animator>();
         var tutorial = Add<TutorialUI>("TutorialUI", null);
-        Set(tutorial, "tutorialUI", Inactive(Obj("Tutorial", tutorial.gameObject, typeof(CanvasGroup))));
+        var tutorialGroup = Inactive(Obj("Tutorial", tutorial.gameObject, typeof(CanvasGroup)));
+        Button("CloseButton", tutorialGroup, tutorial.CloseTutorial);
+        Set(tutorial, "tutorialUI", tutorialGroup);
         Obj("KeyHints", null, typeof(CanvasGroup), typeof(KeyCodeShow));
         PerkButtons(gameUI);
         return controller;
     }
 
-    /// <summary>A Peark per type, keys 1 to 6: icon, then count.</summary>
+    /// <summary>A Peark per type, a button beside its key 1 to 6: icon, then count.</summary>
     static RectTransform PerkButtons(GameObject gameUI)
     {
         var list = Obj("Perks", gameUI, typeof(RectTransform));
         foreach (Peark.PearkType type in System.Enum.GetValues(typeof(Peark.PearkType)))
         {
-            var button = Obj(type.ToString(), list, typeof(Image), typeof(Animator));
+            var button = Obj(type.ToString(), list, typeof(Image), typeof(Animator), typeof(Button));
             Add<Image>("Icon", button);
             Label("Count", button, "0");
             var peark = button.AddComponent<Peark>();
+            button.GetComponent<Button>().onClick.AddListener(peark.UsePeark);
             peark.peark = type;
             peark.useKeyCode = KeyCode.Alpha1 + (int)type;
             peark.allowMultiUse = type != Peark.PearkType.KillAll;
@@ -106,8 +109,8 @@ public static partial class Scenes
         var arena = (Arena)Fight<Arena>();
         var ui = arena.gameObject.AddComponent<ArenaUI>();
         var kills = Obj("Kills", null, typeof(CanvasGroup), typeof(Animator));
-        kills.GetComponent<CanvasGroup>().alpha = 0;
-        ui.killsGroup = kills.GetComponent<CanvasGroup>();
+        ui.killsGroup = Hidden(kills.GetComponent<CanvasGroup>());
+        Button("MainMenu", arena.gameUI, ui.GoMainMenu);
         ui.killsAnimator = kills.GetComponent<Animator>();
         ui.killsLabel = Label("Label", kills, "0");
         arena.nextWaveDelay = 10;

@@ -18,10 +18,13 @@ public static partial class Scenes
         Set(ui, "mainPanel", main);
         Set(ui, "lobbyPanel", lobby);
         Set(ui, "serverPanel", server);
+        Button("CreateButton", main, ui.CreateLobby);
+        Button("JoinButton", main, ui.JoinRoom);
 
         var uiLobby = menu.AddComponent<UILobby>();
         var ready = Add<Image>("Ready", lobby);
         ready.color = UnReadyColor;
+        ready.gameObject.AddComponent<Button>().onClick.AddListener(uiLobby.ChangeReadyState);
         Set(uiLobby, "readyButton", ready);
         Set(uiLobby, "readyButtonText", Label("Text", ready.gameObject, "READY"));
         Set(uiLobby, "readyColor", ReadyColor);

@@ -140,12 +140,12 @@ public static class Prefabs
         return player;
     }
 
-    /// <summary>The score screen: time, score, stars, and the double-coins button.</summary>
+    /// <summary>The score screen: time, score, stars, and the double-coins, next and main-menu buttons.</summary>
     static GameObject ScoreCanvas()
     {
         var canvas = new GameObject("ScoreCanvas");
         var score = Scenes.Inactive(Scenes.Obj("Score", canvas, typeof(CanvasGroup), typeof(FadeGroup)));
-        score.GetComponent<CanvasGroup>().alpha = 0;
+        Scenes.Hidden(score.GetComponent<CanvasGroup>());
         var ui = canvas.AddComponent<ScoreUI>();
         Scenes.Set(ui, "timeText", Scenes.Label("Time", score, ""));
         Scenes.Set(ui, "scoreText", Scenes.Label("Score", score, ""));
@@ -154,7 +154,9 @@ public static class Prefabs
         Scenes.Set(ui, "starsImage", stars);
         Scenes.Set(ui, "fadeGroup", score.GetComponent<FadeGroup>());
         Scenes.Set(ui, "scoreUI", score);
-        Scenes.Set(ui, "doubleCoinsButton", Scenes.Obj("DoubleCoins", score, typeof(Button)));
+        Scenes.Set(ui, "doubleCoinsButton", Scenes.Button("DoubleCoins", score, ui.DoubleCoins).gameObject);
+        Scenes.Button("Next", score, ui.Next);
+        Scenes.Button("MainMenu", score, ui.MainMenu);
         return canvas;
     }
 }

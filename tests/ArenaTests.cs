@@ -12,7 +12,7 @@ public class ArenaTests
     {
         using (var play = new Play())
         {
-            play.Do("send MainMenu LoadArena", "wait 1.3");
+            play.Do("send MainMenu/MainPanel/ArenaButton Press", "wait 1.1", "send MainMenu/ArenaPanel/StartButton Press", "wait 1.3");
             Assert.Equal("Arena", Engine.ActiveScene);
             play.Fight();
             Assert.Equal(0, play.Get<CanvasGroup>("Kills").alpha);
@@ -43,7 +43,7 @@ public class ArenaTests
             Assert.InRange(((Arena)GameController.instance).currentWave, 0, 2);
             Assert.Equal(3, Spawned().Length);
 
-            play.Do("send GameController GoMainMenu", "wait 1.3");
+            play.Do("send GameUI/MainMenu Press", "wait 1.3");
             Assert.Equal("MainMenu", Engine.ActiveScene);
         }
     }

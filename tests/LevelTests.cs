@@ -33,7 +33,7 @@ public class LevelTests
             Assert.True(play.Get<CharacterAIController>("Enemy1").enabled);
             Assert.True(play.Find("KeyHints").activeSelf);
 
-            play.Do("send TutorialUI CloseTutorial", "wait 0.3", "send TutorialUI CloseTutorial");
+            play.Do("send TutorialUI/Tutorial/CloseButton Press", "wait 0.3");
             Assert.False(play.Find("TutorialUI/Tutorial").activeSelf);
 
             play.Do("key Escape", "wait 0.1");

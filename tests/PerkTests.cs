@@ -23,24 +23,24 @@ public class PerkTests
             Assert.Equal(0, PlayerPrefs.GetInt("Bubble"));
             Assert.Equal("0", play.Get<Text>("GameUI/Perks/Bubble/Count").text);
 
-            play.Do("send GameUI/Perks/Armor UsePeark");
+            play.Do("send GameUI/Perks/Armor Press");
             Assert.Single(new[] { "Armor1", "Armor2" }, a => play.Find("Player/Spine_Upper/" + a).activeSelf);
 
             player.health = 10;
-            play.Do("send GameUI/Perks/Heal UsePeark");
+            play.Do("send GameUI/Perks/Heal Press");
             Assert.Equal(100, player.health);
 
-            play.Do("send GameUI/Perks/SpeedUP UsePeark");
+            play.Do("send GameUI/Perks/SpeedUP Press");
             Assert.Equal(200, player.movementSpeed);
             Assert.True(play.Get<ParticleSystem>("Player/SpeedEffect").isPlaying);
 
-            play.Do("send GameUI/Perks/KillAll UsePeark");
+            play.Do("send GameUI/Perks/KillAll Press");
             Assert.True(play.Get<CharacterParams>("Enemy1").health < -99999000);
 
-            play.Do("send GameUI/Perks/Weapon UsePeark", "wait 0.04");
+            play.Do("send GameUI/Perks/Weapon Press", "wait 0.04");
             Assert.Contains("Random weapons", play.Log);
 
-            play.Do("send GameUI/Perks/Heal UsePeark");
+            play.Do("send GameUI/Perks/Heal Press");
             Assert.Equal("Failed", play.Get<Animator>("GameUI/Perks/Heal").state);
             Assert.Equal(Color.gray, play.Get<Image>("GameUI/Perks/Heal").color);
 
@@ -54,7 +54,7 @@ public class PerkTests
     {
         using (var play = WithPerks(2))
         {
-            play.Do("send GameUI/Perks/KillAll UsePeark", "send GameUI/Perks/KillAll UsePeark");
+            play.Do("send GameUI/Perks/KillAll Press", "send GameUI/Perks/KillAll Press");
             Assert.Equal(1, PlayerPrefs.GetInt("KillAll"));
             Assert.Equal("Failed", play.Get<Animator>("GameUI/Perks/KillAll").state);
         }

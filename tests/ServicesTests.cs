@@ -75,7 +75,7 @@ public class ServicesTests
             Assert.Equal(1, PlayerPrefs.GetInt("Banner"));
             Assert.True(play.Find("StartBanner/Banner").activeSelf);
             Assert.Equal(320, play.Get<RawImage>("StartBanner/Banner").texture.width);
-            play.Do("send StartBanner ClickBanner", "send StartBanner CloseBanner");
+            play.Do("send StartBanner/Banner Press", "send StartBanner/Banner/CloseButton Press");
             Assert.Contains("[OpenURL] http://site.example/wide", play.Log);
             Assert.False(play.Find("StartBanner/Banner").activeSelf);
         }
@@ -89,7 +89,7 @@ public class ServicesTests
         using (var play = WithBannerServer(Banners("x"), false))
         {
             Assert.False(play.Find("StartBanner/Banner").activeSelf);
-            play.Do("send MainMenu OpenSettings", "wait 1.1");
+            play.Do("send MainMenu/MainPanel/SettingsButton Press", "wait 1.1");
             Assert.True(play.Find("MainMenu/SettingsPanel").activeSelf);
         }
     }

@@ -29,10 +29,10 @@ public class WinTests
             play.Do("wait 3");
             Assert.Equal(0.5f, play.Get<Image>("ScoreCanvas(Clone)/Score/Stars").fillAmount, 1);
 
-            play.Do("send ScoreCanvas(Clone) DoubleCoins", "send ScoreCanvas(Clone) DoubleCoins");
+            play.Do("send ScoreCanvas(Clone)/Score/DoubleCoins Press", "send ScoreCanvas(Clone)/Score/DoubleCoins Press");
             Assert.Equal(2 * score, GameController.instance.score);
             Assert.False(play.Find("ScoreCanvas(Clone)/Score/DoubleCoins").activeSelf);
-            play.Do("send ScoreCanvas(Clone) Next", "wait 7");
+            play.Do("send ScoreCanvas(Clone)/Score/Next Press", "wait 7");
             Assert.Equal(2 * score, PlayerPrefs.GetInt("Money"));
             Assert.Equal(1, PlayerPrefs.GetInt("OpenedLevels"));
             Assert.Equal("Level2", Engine.ActiveScene);
@@ -49,7 +49,7 @@ public class WinTests
             Assert.Equal(1, Time.timeScale);
             KillLast(play, "Enemy3");
             int score = GameController.instance.score;
-            play.Do("wait 2", "send ScoreCanvas(Clone) Next", "wait 7");
+            play.Do("wait 3", "send ScoreCanvas(Clone)/Score/Next Press", "wait 7");
             Assert.Equal("MainMenu", Engine.ActiveScene);
             Assert.Equal(0, PlayerPrefs.GetInt("OpenedLevels"));
             Assert.Equal(score, PlayerPrefs.GetInt("Money"));
@@ -62,7 +62,7 @@ public class WinTests
         using (var play = new Play().Enter("Level1").Fight())
         {
             KillLast(play, "Enemy1");
-            play.Do("wait 2", "send ScoreCanvas(Clone) MainMenu", "wait 3");
+            play.Do("wait 3", "send ScoreCanvas(Clone)/Score/MainMenu Press", "wait 3");
             Assert.Equal("MainMenu", Engine.ActiveScene);
             Assert.Equal(2, PlayerPrefs.GetInt("Money"));
         }
@@ -74,7 +74,7 @@ public class WinTests
         using (var play = new Play().Enter("HLevel1").Fight())
         {
             KillLast(play, "Enemy1");
-            play.Do("wait 2", "send ScoreCanvas(Clone) Next", "wait 4.5");
+            play.Do("wait 3", "send ScoreCanvas(Clone)/Score/Next Press", "wait 4.5");
             Assert.Equal(1, PlayerPrefs.GetInt("HOpenedLevels"));
             Assert.Equal(0, PlayerPrefs.GetInt("OpenedLevels"));
             play.Do("wait 2");

@@ -184,4 +184,11 @@ namespace UnityEngine.Events
         public void AddListener(Action call) { listeners.Add(call); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
+
+    public class UnityEvent<T0>
+    {
+        readonly List<Action<T0>> listeners = new List<Action<T0>>();
+        public void AddListener(Action<T0> call) { listeners.Add(call); }
+        public void Invoke(T0 arg0) { foreach (var l in listeners.ToList()) l(arg0); }
+    }
 }
