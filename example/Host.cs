@@ -81,7 +81,7 @@ public static class Host
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         }
-        catch (HostException e) { Console.WriteLine(e.Message); }
+        catch (Exception e) { Console.WriteLine(w[0] + ": " + e.Message); }
     }
 
     class HostException : Exception { public HostException(string m) : base(m) { } }
@@ -143,8 +143,10 @@ public static class Host
     public static void Hit(GameObject obj, GameObject other, float speed)
     {
         Collider2D a = obj.GetComponent<Collider2D>(), b = other.GetComponent<Collider2D>();
-        if (a != null && b != null && Physics2D.GetIgnoreCollision(a, b)) return;
-        Rigidbody2D ra = obj.GetComponent<Rigidbody2D>(), rb = other.GetComponent<Rigidbody2D>();
+        if (a == null || b == null) throw new HostException((a == null ? obj : other).name + " has no collider");
+        if (Physics2D.GetIgnoreCollision(a, b)) return;
+        Rigidbody2D ra = Body(obj.transform), rb = Body(other.transform);
+        if (rb == null) throw new HostException(other.name + " has no rigidbody to move");
         Vector2 dir = ((Vector2)(obj.transform.position - other.transform.position)).normalized;
         if (dir.magnitude < 0.5f) dir = new Vector2(1, 0);
         rb.velocity = dir * speed;
@@ -152,6 +154,14 @@ public static class Host
         Vector2 point = (Vector2)(obj.transform.position + other.transform.position) / 2;
         obj.SendMessage("OnCollisionEnter2D", new Collision2D(b, rb, rb.velocity - va, new[] { new ContactPoint2D { point = point, normal = dir } }), SendMessageOptions.DontRequireReceiver);
         other.SendMessage("OnCollisionEnter2D", new Collision2D(a, ra, va - rb.velocity, new[] { new ContactPoint2D { point = point, normal = -dir } }), SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>A collider's body: the Rigidbody2D on its object or its nearest parent's.</summary>
+    static Rigidbody2D Body(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (t.GetComponent<Rigidbody2D>() != null) return t.GetComponent<Rigidbody2D>();
+        return null;
     }
 
     public static void Show(GameObject go) { Show(go.transform, 0); foreach (var l in GUI.Labels) Console.WriteLine("[gui] " + l); }

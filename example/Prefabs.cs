@@ -22,14 +22,24 @@ public static class Prefabs
             var t = type;
             if (t != Weapon.WeaponType.None) Engine.AddPrefab("Weapons/" + t, () => WeaponPrefab(t));
         }
-        Engine.AddPrefab("Weapons/Bullet", () => Scenes.Obj("Bullet", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Bullet)));
+        Engine.AddPrefab("Weapons/Bullet", Bullet);
         Engine.AddPrefab("ScoreCanvas", ScoreCanvas);
         Engine.AddPrefab("MPPlayer", MPPlayer);
+    }
+
+    /// <summary>A bullet hurts as a weapon does, and sparks only off what is not a body.</summary>
+    static GameObject Bullet()
+    {
+        var go = Scenes.Obj("Bullet", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer));
+        go.layer = LayerMask.NameToLayer("Player");
+        go.AddComponent<global::Bullet>().damagedLayers = 1 << go.layer;
+        return go;
     }
 
     static GameObject WeaponPrefab(Weapon.WeaponType type)
     {
         var go = Scenes.Obj(type.ToString(), null, typeof(SpriteRenderer), typeof(BoxCollider2D));
+        go.layer = LayerMask.NameToLayer("Player");
         global::Weapon weapon;
         if (Guns.Contains(type))
         {
@@ -49,7 +59,8 @@ public static class Prefabs
 
     /// <summary>
     /// The ragdoll: spine, head, arms and legs with bodies, colliders, sprites, body parts, rounders
-    /// and joints, and the health sprite. The limbs are on the "Player" layer, which hurts.
+    /// and joints, and the health sprite. The limbs, weapons and bullets are on the "Player" layer,
+    /// which hurts. The upper hands hold the weapons as their only child, so they have no rounder.
     /// </summary>
     public static GameObject Ragdoll(string name, string tag, bool multiplayer)
     {
@@ -76,7 +87,7 @@ public static class Prefabs
                 bp.allowDamage = blood;
                 bp.damage = damage;
             }
-            go.AddComponent<PartRounder>();
+            if (!partName.EndsWith("Hand_Upper")) go.AddComponent<PartRounder>();
             if (joined != null) go.AddComponent<HingeJoint2D>().connectedBody = joined;
             return go.GetComponent<Rigidbody2D>();
         };

@@ -132,11 +132,28 @@ public class FightTests
             play.Do("wait 0.5");
             Assert.InRange(Count("Bullet(Clone)") - before, 8, 10);
             Assert.True(hand.velocity.magnitude > 0);
+            Assert.True(play.Get<Rigidbody2D>("Bullet(Clone)").velocity.magnitude > 1);
+        }
+    }
+
+    [Fact]
+    public void BulletsAndWeaponsHurtFightersAndBulletsSparkOffTheWall()
+    {
+        using (var play = new Play().Enter("Level2").Fight())
+        {
+            var enemy = play.Get<CharacterParams>("Enemy1");
+            var player = play.Get<CharacterParams>("Player");
+            float enemyHealth = enemy.health, playerHealth = player.health;
+            play.Do("wait 1");
             var bullet = play.Find("Bullet(Clone)");
-            Assert.True(bullet.GetComponent<Rigidbody2D>().velocity.magnitude > 1);
             play.Do("hit Enemy1/Spine_Upper Bullet(Clone) 20", "wait 0.02");
             Assert.True(bullet == null);
+            Assert.Equal(enemyHealth - 5, enemy.health);
+            Assert.Equal(0, Count("Sparks(Clone)"));
+            play.Do("hit Wall Bullet(Clone) 20");
             Assert.Equal(1, Count("Sparks(Clone)"));
+            play.Do("hit Player/Spine_Upper Enemy1/RightHand/RightHand_Upper/Katana(Clone) 10");
+            Assert.Equal(playerHealth - 5, player.health);
         }
     }
 }

@@ -9,6 +9,8 @@ public class PerkTests
     {
         var play = new Play();
         foreach (var perk in new[] { "Bubble", "Armor", "SpeedUP", "Heal", "KillAll", "Weapon" }) PlayerPrefs.SetInt(perk, count);
+        PlayerPrefs.SetString("SelectedWeapon", "Katana");
+        Random.InitState(1);
         return play.Enter("Level1").Fight();
     }
 
@@ -38,7 +40,13 @@ public class PerkTests
             Assert.True(play.Get<CharacterParams>("Enemy1").health < -99999000);
 
             play.Do("send GameUI/Perks/Weapon Press", "wait 0.04");
-            Assert.Contains("Random weapons", play.Log);
+            foreach (var hand in new[] { "Player/LeftHand/LeftHand_Upper", "Player/RightHand/RightHand_Upper" })
+            {
+                var held = play.Find(hand).transform;
+                Assert.InRange(held.childCount, 0, 1);
+                Assert.All(Enumerable.Range(0, held.childCount), i => Assert.NotNull(held.GetChild(i).GetComponent<Weapon>()));
+                Assert.Null(play.Find(hand + "/Katana(Clone)"));
+            }
 
             play.Do("send GameUI/Perks/Heal Press");
             Assert.Equal("Failed", play.Get<Animator>("GameUI/Perks/Heal").state);

@@ -41,6 +41,20 @@ public class WinTests
     }
 
     [Fact]
+    public void DoubleCoinsOnALaterScoreScreenDoublesOnce()
+    {
+        using (var play = new Play().Enter("Level1").Fight())
+        {
+            KillLast(play, "Enemy1");
+            play.Do("wait 3", "send ScoreCanvas(Clone)/Score/DoubleCoins Press", "send ScoreCanvas(Clone)/Score/Next Press", "wait 7").Fight();
+            foreach (var enemy in new[] { "Enemy1", "Enemy2" }) KillLast(play, enemy);
+            int score = GameController.instance.score;
+            play.Do("wait 3", "send ScoreCanvas(Clone)/Score/DoubleCoins Press");
+            Assert.Equal(2 * score, GameController.instance.score);
+        }
+    }
+
+    [Fact]
     public void TheLastLevelReturnsToTheMenu()
     {
         using (var play = new Play().Enter("Level3").Fight())

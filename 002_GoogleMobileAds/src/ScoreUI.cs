@@ -32,6 +32,11 @@ public class ScoreUI : MonoBehaviour
         AdmobHelper.instance.RequestVideo(false);
     }
 
+    private void OnDestroy()
+    {
+        AdmobHelper.instance.rewardBasedVideo.OnAdOpening -= RewardBasedVideo_OnAdOpening;
+    }
+
     private void RewardBasedVideo_OnAdOpening(object sender, System.EventArgs e)
     {
         Debug.Log("2X");
