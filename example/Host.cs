@@ -76,6 +76,8 @@ public static class Host
                 case "send": Send(w[1], w[2], w.Length > 3 ? Argument(string.Join(" ", w.Skip(3))) : null); break;
                 case "hit": Hit(Find(w[1]), Find(w[2]), Number(w[3])); break;
                 case "join": Join(w[1]); break;
+                case "ready": Ready(w[1]); break;
+                case "leave": PhotonNetwork.RemovePlayer(Other(w[1])); break;
                 case "show": Show(Find(w[1])); break;
                 case "prefs": foreach (var p in PlayerPrefs.All) Console.WriteLine(p.Key + " = " + Format(p.Value)); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -124,6 +126,7 @@ public static class Host
     /// </summary>
     public static void Join(string name)
     {
+        if (!PhotonNetwork.inRoom) throw new HostException("not in a Photon room");
         var player = PhotonNetwork.AddPlayer(name);
         var menu = Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled);
         if (menu == null) return;
@@ -132,9 +135,27 @@ public static class Host
         menu.photonView.RPC("RpcReloadSlots", PhotonTargets.All);
     }
 
+    static PhotonPlayer Other(string name)
+    {
+        var player = PhotonNetwork.playerList.FirstOrDefault(p => p.NickName == name && p != PhotonNetwork.player);
+        if (player == null) throw new HostException("no other player " + name + " in the room");
+        return player;
+    }
+
+    /// <summary>That player's menu does UILobby.ChangeReadyState: it flips its Ready and every peer reloads its slots.</summary>
+    public static void Ready(string name)
+    {
+        var player = Other(name);
+        var menu = Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled);
+        if (menu == null) throw new HostException("no Photon menu");
+        object ready = player.CustomProperties["Ready"];
+        player.CustomProperties["Ready"] = !(ready != null && (bool)ready);
+        menu.photonView.RPC("RpcReloadSlots", PhotonTargets.All);
+    }
+
     public static void Send(string path, string method, object arg)
     {
-        var go = GameObject.Find(path);
+        var go = Engine.Find(path, true);
         if (go == null) throw new HostException("no active object " + path);
         go.SendMessage(method, arg);
     }

@@ -5,6 +5,8 @@ using Xunit;
 
 public class MultiplayerTests
 {
+    const string Create = "send UIMPMenu/MainPanel/CreateButton Press", Ready = "send UIMPMenu/LobbyPanel/Ready Press";
+
     static bool Reserved(Play play, int slot) { return play.Find("UIMPMenu/LobbyPanel/Slots/Slot" + slot + "/Reserved").activeSelf; }
 
     [Fact]
@@ -13,7 +15,7 @@ public class MultiplayerTests
         using (var play = new Play("MPMenu"))
         {
             Assert.Equal(ClientState.ConnectedToMaster, PhotonNetwork.connectionStateDetailed);
-            play.Do("send UIMPMenu CreateLobby", "wait 1.1");
+            play.Do(Create, "wait 1.1");
             Assert.StartsWith("Room", PhotonNetwork.roomName);
             Assert.False(play.Find("UIMPMenu/MainPanel").activeSelf);
             Assert.Equal(false, PhotonNetwork.player.CustomProperties["Ready"]);
@@ -22,7 +24,7 @@ public class MultiplayerTests
             Assert.True(Reserved(play, 1));
             play.Do("join Bob", "join Carol");
             Assert.False(Reserved(play, 2));
-            PhotonNetwork.RemovePlayer(PhotonNetwork.playerList[1]);
+            play.Do("leave Bob");
             Assert.False(Reserved(play, 1));
             Assert.True(Reserved(play, 2));
 
@@ -39,22 +41,20 @@ public class MultiplayerTests
         using (var play = new Play("MPMenu"))
         {
             var text = play.Get<Text>("UIMPMenu/LobbyPanel/Ready/Text");
-            play.Do("send UIMPMenu JoinRoom", "wait 1.1", "join Bob", "send UIMPMenu ChangeReadyState", "wait 0.1");
+            play.Do("send UIMPMenu/MainPanel/JoinButton Press", "wait 1.1", "join Bob", Ready, "wait 0.1");
             Assert.Equal(new Color(0, 1, 0), play.Get<Image>("UIMPMenu/LobbyPanel/Ready").color);
             Assert.Equal(new Color(0, 1, 0), play.Get<Image>("UIMPMenu/LobbyPanel/Slots/Slot0/Panel/SlotImage").color);
             Assert.Equal("READY", text.text);
 
-            PhotonNetwork.playerList[1].CustomProperties["Ready"] = true;
-            play.Do("send UIMPMenu ChangeReadyState", "send UIMPMenu ChangeReadyState", "wait 0.1");
+            play.Do("ready Bob", "wait 0.1");
             Assert.Equal("STARTING.", text.text);
-            play.Do("send UIMPMenu ChangeReadyState", "wait 0.5");
+            play.Do(Ready, "wait 0.5");
             Assert.Equal("READY", text.text);
-            play.Do("send UIMPMenu ChangeReadyState", "wait 0.5", "join Carol", "wait 3");
+            play.Do(Ready, "wait 0.5", "join Carol", "wait 3");
             Assert.Equal("READY", text.text);
             Assert.Equal("MPMenu", Engine.ActiveScene);
 
-            PhotonNetwork.playerList[2].CustomProperties["Ready"] = true;
-            play.Do("send UIMPMenu ChangeReadyState", "send UIMPMenu ChangeReadyState", "wait 0.7");
+            play.Do("join Dave", "ready Dave", "leave Carol", "wait 0.7");
             Assert.Equal("STARTING...", text.text);
             play.Do("wait 0.5");
             Assert.Equal("Show", play.Get<Animator>("Loading").state);
@@ -65,11 +65,7 @@ public class MultiplayerTests
 
     static Play Match()
     {
-        var play = new Play("MPMenu");
-        play.Do("send UIMPMenu CreateLobby", "wait 1.1", "join Bob");
-        PhotonNetwork.playerList[1].CustomProperties["Ready"] = true;
-        play.Do("send UIMPMenu ChangeReadyState", "wait 2.6");
-        return play;
+        return new Play("MPMenu").Do(Create, "wait 1.1", "join Bob", Ready, "ready Bob", "wait 2.6");
     }
 
     static CharacterMPController[] Fighters() { return Object.FindObjectsOfType<CharacterMPController>(); }
@@ -125,23 +121,22 @@ public class MultiplayerTests
         using (var play = Match())
         {
             play.Do("wait 2.1");
-            var fighters = Fighters();
-            var health = fighters[0].GetComponent<CharacterParams>();
-            var other = fighters[1].transform.Find("RightHand/RightHand_Lower").gameObject;
-            var spine = fighters[0].transform.Find("Spine_Upper").gameObject;
-            Host.Hit(spine, fighters[0].transform.Find("LeftHand/LeftHand_Lower").gameObject, 5);
+            const string First = "MPPlayer(Clone)[0]/", Other = " MPPlayer(Clone)[1]/RightHand/RightHand_Lower ";
+            var health = play.Get<CharacterParams>("MPPlayer(Clone)[0]");
+            var spine = play.Find(First + "Spine_Upper");
+            play.Do("hit " + First + "Spine_Upper " + First + "LeftHand/LeftHand_Lower 5");
             Assert.Equal(100, health.health);
-            Host.Hit(spine, other, 0.5f);
+            play.Do("hit " + First + "Spine_Upper" + Other + "0.5");
             Assert.Equal(100, health.health);
-            Host.Hit(spine, other, 5);
+            play.Do("hit " + First + "Spine_Upper" + Other + "5");
             Assert.Equal(95, health.health);
             Assert.Single(Engine.Components<Transform>(), t => t.name == "Blood(Clone)");
             Assert.NotEqual(Color.white, spine.GetComponent<SpriteRenderer>().color);
-            Host.Hit(spine, other, 5);
+            play.Do("hit " + First + "Spine_Upper" + Other + "5");
             Assert.Equal(95, health.health);
             play.Do("wait 2.1");
             Assert.Equal(Color.white, spine.GetComponent<SpriteRenderer>().color);
-            Host.Hit(fighters[0].transform.Find("LeftLeg/LeftLeg_Lower").gameObject, other, 5);
+            play.Do("hit " + First + "LeftLeg/LeftLeg_Lower" + Other + "5");
             Assert.Equal(93, health.health);
             Assert.Single(Engine.Components<Transform>(), t => t.name == "Hit(Clone)");
         }

@@ -30,9 +30,9 @@ public class UILobby : Photon.MonoBehaviour
             {
                 slots[i].Reserved = false;
                 SlotData data = new SlotData();
-                object ready = players[i].CustomProperties["Ready"];
+                object playerReady = players[i].CustomProperties["Ready"];
                 object viewID = players[i].CustomProperties["viewID"];
-                data.ready = ready != null && (bool)ready;
+                data.ready = playerReady != null && (bool)playerReady;
                 data.playerViewID = viewID != null ? (int)viewID : 0;
                 slots[i].SetData(data);
             }
@@ -41,6 +41,18 @@ public class UILobby : Photon.MonoBehaviour
                 slots[i].ResetSlot();
                 slots[i].Reserved = true;
             }
+        }
+
+        // Every ready state reaches the master client here; it starts the game once all are ready.
+        if (PhotonNetwork.isMasterClient)
+        {
+            foreach (PhotonPlayer player in players)
+            {
+                object playerReady = player.CustomProperties["Ready"];
+                if (playerReady == null || !(bool)playerReady)
+                    return;
+            }
+            photonView.RPC("RpcStartingGame", PhotonTargets.All);
         }
     }
 
@@ -79,17 +91,6 @@ public class UILobby : Photon.MonoBehaviour
         PhotonNetwork.SetPlayerCustomProperties(propTable);
 
         photonView.RPC("RpcReloadSlots", PhotonTargets.All);
-
-        if (PhotonNetwork.isMasterClient)
-        {
-            foreach (PhotonPlayer player in PhotonNetwork.playerList)
-            {
-                object playerReady = player.CustomProperties["Ready"];
-                if (playerReady == null || !(bool)playerReady)
-                    return;
-            }
-            photonView.RPC("RpcStartingGame", PhotonTargets.All);
-        }
     }
 
     [PunRPC]

@@ -1,7 +1,7 @@
 // Stand-in for Photon PUN and the Photon Cloud (a game server, not rebuilt): it works as PUN's
 // offline mode. The local player is the master client; CreateRoom and JoinRandomRoom put it in a
-// room that can also hold players the host adds (no network); RPCs whose targets include the local
-// player run at once on the view's [PunRPC] methods; callbacks reach every active MonoBehaviour.
+// room that can also hold players the host adds (no network); in a room, RPCs whose targets include
+// the local player run at once on the view's [PunRPC] methods; callbacks reach every active MonoBehaviour.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,6 +52,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
+        if (!PhotonNetwork.inRoom) { Debug.Log("[photon] RPC " + methodName + " refused: not in a room"); return; }
         if (target == PhotonTargets.MasterClient && !PhotonNetwork.isMasterClient) return;
         foreach (var b in gameObject.GetComponents<UnityEngine.MonoBehaviour>())
             foreach (var m in b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)

@@ -385,15 +385,19 @@ namespace UnityEngine
             Build(() => { scenes[index].Value(); return null; });
         }
 
-        public static GameObject Find(string path)
+        /// <summary>The first object on the path; NAME[N] picks the Nth of the objects so named.</summary>
+        public static GameObject Find(string path, bool activeOnly = false)
         {
-            var parts = path.Trim('/').Split('/');
-            foreach (var g in objects.Where(o => o.name == parts[0]).ToList())
+            IEnumerable<Transform> found = null;
+            foreach (var part in path.Trim('/').Split('/'))
             {
-                var t = parts.Length == 1 ? g.transform : g.transform.Find(string.Join("/", parts.Skip(1)));
-                if (t != null) return t.gameObject;
+                var m = System.Text.RegularExpressions.Regex.Match(part, @"^(.*)\[(\d+)\]$");
+                string name = m.Success ? m.Groups[1].Value : part;
+                var named = (found == null ? objects.Select(o => o.transform) : found.SelectMany(t => t.children))
+                    .Where(t => t.name == name && (!activeOnly || t.gameObject.activeInHierarchy)).ToList();
+                found = m.Success ? named.Skip(int.Parse(m.Groups[2].Value)).Take(1) : named;
             }
-            return null;
+            return found.Select(t => t.gameObject).FirstOrDefault();
         }
 
         /// <summary>Every component of type T, on active and inactive objects.</summary>
