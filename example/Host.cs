@@ -128,12 +128,14 @@ public static class Host
     {
         if (!PhotonNetwork.inRoom) throw new HostException("not in a Photon room");
         var player = PhotonNetwork.AddPlayer(name);
-        var menu = Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled);
+        var menu = Menu();
         if (menu == null) return;
         player.CustomProperties["viewID"] = menu.photonView.viewID;
         player.CustomProperties["Ready"] = false;
         menu.photonView.RPC("RpcReloadSlots", PhotonTargets.All);
     }
+
+    static UIMPMenu Menu() { return Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled); }
 
     static PhotonPlayer Other(string name)
     {
@@ -146,7 +148,7 @@ public static class Host
     public static void Ready(string name)
     {
         var player = Other(name);
-        var menu = Engine.Components<UIMPMenu>().FirstOrDefault(m => m.isActiveAndEnabled);
+        var menu = Menu();
         if (menu == null) throw new HostException("no Photon menu");
         object ready = player.CustomProperties["Ready"];
         player.CustomProperties["Ready"] = !(ready != null && (bool)ready);
@@ -180,9 +182,8 @@ public static class Host
     /// <summary>A collider's body: the Rigidbody2D on its object or its nearest parent's.</summary>
     static Rigidbody2D Body(Transform t)
     {
-        for (; t != null; t = t.parent)
-            if (t.GetComponent<Rigidbody2D>() != null) return t.GetComponent<Rigidbody2D>();
-        return null;
+        var body = t.GetComponent<Rigidbody2D>();
+        return body != null || t.parent == null ? body : Body(t.parent);
     }
 
     public static void Show(GameObject go) { Show(go.transform, 0); foreach (var l in GUI.Labels) Console.WriteLine("[gui] " + l); }
