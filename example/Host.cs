@@ -196,6 +196,8 @@ public static class Host
         if (text != null) s.Add("text=\"" + text.text + "\"");
         var image = go.GetComponent<Image>();
         if (image != null) s.Add("image=" + image.color + " fill=" + Format(image.fillAmount) + " material=" + image.material.name);
+        var sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null) s.Add("sprite=" + sprite.color);
         var group = go.GetComponent<CanvasGroup>();
         if (group != null) s.Add("alpha=" + Format(group.alpha));
         var toggle = go.GetComponent<Toggle>();

@@ -18,6 +18,7 @@ public static partial class Scenes
 
         var player = Prefabs.Player();
         player.transform.position = new Vector3(-5, 0, 0);
+        Obj("Wall", null, typeof(BoxCollider2D));
 
         var controller = Obj("GameController", null, typeof(BulletTime), typeof(XRay), typeof(Timer)).AddComponent<T>();
         Set(controller.GetComponent<XRay>(), "allowXRay", true);
@@ -100,8 +101,7 @@ public static partial class Scenes
         Set(Set(Set(health, "target", player.transform.Find("Head")), "smooth", 10f), "offset", new Vector3(0, 2, 0));
         Set(Obj("Light", null).AddComponent<ObjectFollow>(), "target", player.transform.Find("Spine_Upper").gameObject);
         Add<Text>("Title", null).gameObject.AddComponent<HSVColor>();
-        var wall = Obj("Wall", null, typeof(BoxCollider2D));
-        wall.AddComponent<IgnoreCollision>().col = player.transform.Find("Head").GetComponent<Collider2D>();
+        GameObject.Find("Wall").AddComponent<IgnoreCollision>().col = player.transform.Find("Head").GetComponent<Collider2D>();
     }
 
     static void Arena()
