@@ -133,6 +133,12 @@ public class FightTests
             Assert.InRange(Count("Bullet(Clone)") - before, 8, 10);
             Assert.True(hand.velocity.magnitude > 0);
             Assert.True(play.Get<Rigidbody2D>("Bullet(Clone)").velocity.magnitude > 1);
+            // Each bullet is turned to its flight; the recoil pushes each hand against its gun's
+            // shots: the left gun fires up here, the right one down.
+            Assert.All(Engine.Components<Bullet>(), b => Assert.True(((Vector2)b.transform.right - b.GetComponent<Rigidbody2D>().velocity.normalized).magnitude < 0.01f));
+            Assert.Contains(Engine.Components<Bullet>(), b => b.GetComponent<Rigidbody2D>().velocity.y > 0);
+            Assert.True(play.Get<Rigidbody2D>("Player/LeftHand/LeftHand_Upper").velocity.y < 0.01f);
+            Assert.True(hand.velocity.y > 0);
         }
     }
 

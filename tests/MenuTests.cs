@@ -209,11 +209,8 @@ public class MenuTests
         }
     }
 
-    static int DaysAgo(int days)
-    {
-        int today = DateTime.Now.Day;
-        return today > days ? today - days : today + days;
-    }
+    /// <summary>The day DailyBonus saves for that many days ago: days since 1 January of year 1.</summary>
+    static int DaysAgo(int days) { return (DateTime.Today.AddDays(-days) - DateTime.MinValue).Days; }
 
     [Fact]
     public void DailyBonusLightsTheStreakAndPaysOncePerDay()
@@ -247,7 +244,7 @@ public class MenuTests
             using (var again = play.Restart())
             {
                 Assert.Equal(0, again.Get<CanvasGroup>("DailyBonus/Day2").alpha);
-                Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("LastDay"));
+                Assert.Equal(DaysAgo(0), PlayerPrefs.GetInt("LastDay"));
                 again.Do("send DailyBonus/ClaimButton Press");
                 Assert.Equal(100, PlayerPrefs.GetInt("Money"));
             }

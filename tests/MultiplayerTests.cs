@@ -29,6 +29,7 @@ public class MultiplayerTests
             Assert.True(Reserved(play, 2));
 
             play.Do("send UIMPMenu/LobbyPanel/Slots/Slot1/Panel/Kick Press", "wait 1.1");
+            Assert.Single(play.Log, l => l.Contains("RpcKick") || l == "Test");
             Assert.False(PhotonNetwork.inRoom);
             Assert.True(play.Find("UIMPMenu/MainPanel").activeSelf);
             Assert.False(play.Find("UIMPMenu/LobbyPanel").activeSelf);

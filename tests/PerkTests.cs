@@ -36,9 +36,6 @@ public class PerkTests
             Assert.Equal(200, player.movementSpeed);
             Assert.True(play.Get<ParticleSystem>("Player/SpeedEffect").isPlaying);
 
-            play.Do("send GameUI/Perks/KillAll Press");
-            Assert.True(play.Get<CharacterParams>("Enemy1").health < -99999000);
-
             play.Do("send GameUI/Perks/Weapon Press", "wait 0.04");
             foreach (var hand in new[] { "Player/LeftHand/LeftHand_Upper", "Player/RightHand/RightHand_Upper" })
             {
@@ -54,6 +51,10 @@ public class PerkTests
 
             play.Do("wait 15");
             Assert.False(play.Find("Player/Bubble").activeSelf);
+
+            play.Do("send GameUI/Perks/KillAll Press", "wait 1");
+            Assert.True(play.Get<CharacterParams>("Enemy1").health < -99999000);
+            Assert.True(play.Find("ScoreCanvas(Clone)/Score").activeSelf);
         }
     }
 

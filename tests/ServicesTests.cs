@@ -37,6 +37,9 @@ public class ServicesTests
             helper.RequestVideo(true);
             play.Do("wait 2.1");
             Assert.Contains("[ads] shown ca-app-pub-0000000000000000/0000000001", play.Log);
+            helper.RequestVideo(false);
+            play.Do("wait 2.1");
+            Assert.Single(play.Log, l => l == "[ads] shown ca-app-pub-0000000000000000/0000000001");
 
             play.Do("send GameController LoadLevel MainMenu", "wait 2.1", "send MainMenu ConfirmExit", "wait 0.1");
             Assert.Contains("[ads] shown ca-app-pub-0000000000000000/0000000002", play.Log);

@@ -28,20 +28,22 @@ public class AdmobHelper : MonoBehaviour {
         RequestAD ();
     }
     /// <summary>
-    /// Each call with autoShow adds another OnAdLoaded handler and none is removed, so later loads
-    /// show the video once per handler added.
+    /// With autoShow the video is shown once this load completes; a later request without it does
+    /// not show.
     /// </summary>
     public void RequestVideo(bool autoShow)
     {
         AdRequest request = new AdRequest.Builder().Build();
         rewardBasedVideo.LoadAd(request, videoBlock);
+        rewardBasedVideo.OnAdLoaded -= ShowLoadedVideo;
         if (autoShow)
         {
-            rewardBasedVideo.OnAdLoaded += (sender, e) =>
-            {
-                rewardBasedVideo.Show();
-            };
+            rewardBasedVideo.OnAdLoaded += ShowLoadedVideo;
         }
+    }
+    private void ShowLoadedVideo(object sender, System.EventArgs e)
+    {
+        rewardBasedVideo.Show();
     }
     /// <summary>
     /// The interstitial is created once in Start, so this must not run before Start has set it.

@@ -63,7 +63,6 @@ public class Arena : GameController
 
     public void NextWave()
     {
-        currentWave++;
         // After the last wave the index jumps to a random existing wave, so the arena never ends;
         // waves must not be empty.
         if (currentWave >= waves.Count)
@@ -71,6 +70,7 @@ public class Arena : GameController
 
         SpawnEnemys();
         RetargetCamera();
+        currentWave++;
     }
 
     /// <summary>

@@ -41,13 +41,12 @@ public class Automatic : Weapon {
         // The bullet would otherwise hit the weapon's own collider at spawn.
         Physics2D.IgnoreCollision(bulletRb.GetComponent<Collider2D>(), GetComponent<Collider2D>());
         // A negative x scale means the weapon faces left, so the bullet is pushed the other way.
-        if (transform.localScale.x > 0)
-            bulletRb.AddForce(transform.right * bulletSpeed);
-        else
-            bulletRb.AddForce(-transform.right * bulletSpeed);
-        parentRb.AddForce((transform.right + Vector3.up) * recoil);
+        Vector3 dir = transform.localScale.x > 0 ? transform.right : -transform.right;
+        bulletRb.AddForce(dir * bulletSpeed);
+        // The recoil pushes the owner back, against the shot, and up.
+        parentRb.AddForce((Vector3.up - dir) * recoil);
 
-        Vector3 dir = bullet.transform.position - transform.right * bulletSpeed;
+        // The bullet is turned to its flight direction.
         float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         bulletRb.transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
     }

@@ -14,7 +14,7 @@ public class Bullet : MonoBehaviour {
             {
                 GameObject sparks = (GameObject)Instantiate(Resources.Load("Effects/Sparks"));
                 sparks.transform.position = collision.contacts[0].point + collision.contacts[0].normal / 2;
-                sparks.transform.rotation = Quaternion.LookRotation(collision.contacts[0].point, collision.contacts[0].normal);
+                sparks.transform.rotation = Quaternion.LookRotation(collision.contacts[0].normal);
                 // The sparks object is removed after 2 seconds.
                 Destroy(sparks, 2);
             }

@@ -129,6 +129,7 @@ public class CharacterParams : MonoBehaviour {
     //damaging
     public void Damage(int damage)
     {
+        health -= damage;
         if (health <= 0)
         {
             HingeJoint2D[] hj = GetComponentsInChildren<HingeJoint2D>();
@@ -163,10 +164,6 @@ public class CharacterParams : MonoBehaviour {
                 transform.root.tag = "Untagged";
                 GameController.instance.PlayerKilled();
             }
-        }
-        else
-        {
-            health -= damage;
         }
         // With health 50 of 100, the gradient is read at 0.5; health below zero gives a value
         // below 0.

@@ -62,8 +62,9 @@ public class CharacterPearks : MonoBehaviour
 	private void Bubble()
 	{
 		bubble.SetActive(true);
-		// The bubble is hidden again 15 seconds later; a second use while one is active starts
-		// another timer alongside it.
+		// The bubble is hidden again 15 seconds later; a second use while one is active restarts
+		// the timer.
+		StopAllCoroutines();
 		StartCoroutine(this.IDestroyBubble());
 	}
 	

@@ -13,21 +13,21 @@ public class DailyBonus : MonoBehaviour
 	
 	private int bonusID;
 	
+	// Days are counted from 1 January of year 1, so months and years pass like any other days.
+	private static int Today { get { return (System.DateTime.Today - System.DateTime.MinValue).Days; } }
+	
 	private void Start()
 	{
-		// Only the day of the month is saved, so crossing into a new month or skipping whole
-		// months is not seen as elapsed time.
 		int lastDay = PlayerPrefs.GetInt("LastDay");
 		
 		if (lastDay == 0)
 		{
-			lastDay = System.DateTime.Now.Day;
+			lastDay = Today;
 			PlayerPrefs.SetInt("LastDay", lastDay);
 		}
 
-		int difference = System.DateTime.Now.Day - lastDay;
-		// The absolute value keeps a month rollover from going negative; for example the 2nd after
-		// the 30th gives 28.
+		int difference = Today - lastDay;
+		// The absolute value counts the days of a clock set back as passed too.
 		difference = Mathf.Abs(difference);
 		difference = Mathf.Clamp(difference, 0, 5);
 		
@@ -35,7 +35,7 @@ public class DailyBonus : MonoBehaviour
 		if (difference > 4)
 		{
 			difference = 0;
-			lastDay = System.DateTime.Now.Day;
+			lastDay = Today;
 			PlayerPrefs.SetInt("LastDay", lastDay);
 		}
 		
@@ -52,11 +52,10 @@ public class DailyBonus : MonoBehaviour
 	{
 		int day = PlayerPrefs.GetInt("LastDayGet");
 		
-		// At most one claim per day of the month; a claim on the same day number a month later is
-		// refused.
-		if (System.DateTime.Now.Day != day)
+		// At most one claim per day.
+		if (Today != day)
 		{
-			PlayerPrefs.SetInt("LastDayGet", System.DateTime.Now.Day);
+			PlayerPrefs.SetInt("LastDayGet", Today);
 			
 			switch(bonusID)
 			{

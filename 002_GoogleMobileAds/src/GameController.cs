@@ -306,10 +306,11 @@ public class GameController : MonoBehaviour
 
     public void KillAll()
     {
-        for (int i = 0; i < AI.Count; i++)
+        // Each kill refreshes AI, so the enemies are taken from a copy.
+        foreach (var enemy in AI.ToArray())
         {
             // A huge damage value so any health kills.
-            AI[i].GetComponent<CharacterParams>().Damage(99999999);
+            enemy.GetComponent<CharacterParams>().Damage(99999999);
         }
     }
 }

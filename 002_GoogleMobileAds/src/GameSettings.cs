@@ -119,11 +119,14 @@ public class GameSettings : MonoBehaviour
     }
 
     /// <summary>
-    /// Any missing UI reference throws and skips all later assignments, which the empty catch
-    /// hides.
+    /// The screen mode and language are applied first; any missing UI reference then throws and
+    /// skips all later assignments, which the empty catch hides.
     /// </summary>
     public void SetUIValues()
     {
+        Screen.fullScreen = fullScreen;
+        // Reapplies the language, which also saves and notifies listeners.
+        OnLanguage(language);
         try
         {
             bloodUI.isOn = blood;
@@ -132,9 +135,6 @@ public class GameSettings : MonoBehaviour
             xRayUI.isOn = xRay;
             difficultUI.value = difficult;
             languageUI.value = language;
-            Screen.fullScreen = fullScreen;
-            // Reapplies the language, which also saves and notifies listeners.
-            OnLanguage(language);
 
             hqBloodUI.isOn = hqBlood;
             hqWaterUI.isOn = hqWater;
@@ -362,13 +362,11 @@ public class GameSettings : MonoBehaviour
 
     public void OnDestroy()
     {
-        Application.CancelQuit();
         ShowBanner();
     }
 
     public void OnApplicationQuit()
     {
-        Application.CancelQuit();
         ShowBanner();
 
     }

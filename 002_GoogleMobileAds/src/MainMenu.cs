@@ -44,7 +44,8 @@ public class MainMenu : MonoBehaviour
 	
 	public void ChangePanel(MainMenuPanels panel)
 	{
-		if (allowChangePanel)
+		// The panel already shown is not changed, or it would be hidden.
+		if (allowChangePanel && this.GetPanel(panel) != currentActivedPanel)
 		{
 			this.StartCoroutine(this.IChangePanel(panel));
 		}

@@ -25,6 +25,9 @@ public class StartBanner : MonoBehaviour
 
 		WWW w = new WWW(bannersURL);
 		yield return w;
+		// A failed or empty download leaves the banner hidden.
+		if (w.bytes.Length < 3)
+			yield break;
 		
 		// The first three bytes of the download, the UTF-8 byte order mark, are skipped before
 		// decoding.

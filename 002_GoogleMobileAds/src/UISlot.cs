@@ -53,6 +53,8 @@ public class UISlot : MonoBehaviour {
 		// The slot color shows the player's ready state.
 		slotImage.color = data.ready ? readyColor : unReadyColor;
 
+		// The listener from the last SetData is replaced, so a click kicks only the current player.
+		kickPlayer.onClick.RemoveAllListeners ();
 		// Only the master client sees a working kick button.
 		if (!PhotonNetwork.isMasterClient)
 			kickPlayer.gameObject.SetActive (false);

@@ -46,7 +46,6 @@ namespace UnityEngine
     {
         public static bool isMobilePlatform;
         public static void Quit() { Engine.QuitRequested = true; }
-        public static void CancelQuit() { }
         public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
     }
 
@@ -182,6 +181,7 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) { listeners.Add(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
 
