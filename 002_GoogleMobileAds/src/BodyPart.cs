@@ -11,7 +11,7 @@ public class BodyPart : MonoBehaviour {
     /// <summary>
     /// Size of the push applied at the contact point when a hit lands.
     /// </summary>
-    private float a = 2000;
+    private float hitForce = 2000;
 
     private SpriteRenderer spriteRenderer;
     private Color spriteColor;
@@ -70,7 +70,7 @@ public class BodyPart : MonoBehaviour {
                 StartCoroutine(Damage());
                 charParams.Damage(damage);
                 GameController.instance.bulletTime.Bullet();
-                GetComponent<Rigidbody2D>().AddForceAtPosition(collision.contacts[0].normal * a, collision.contacts[0].point);
+                GetComponent<Rigidbody2D>().AddForceAtPosition(collision.contacts[0].normal * hitForce, collision.contacts[0].point);
 
                 // Score grows by the relative speed divided by 20 and truncated, so a hit at 45
                 // adds 2 and one below 20 adds nothing.

@@ -15,7 +15,7 @@ public class MPBodyPart : MonoBehaviour {
 
     // Приватные переменные.
     CharacterParams charParams;
-    int a = 2000; // Переменная для мнонжения.
+    int hitForce = 2000; // Переменная для мнонжения.
     bool allowGetDamage = true; // Переменная, для запрета получать урон.
 
     /// <summary>
@@ -67,7 +67,7 @@ public class MPBodyPart : MonoBehaviour {
                                 PhotonNetwork.RPC (photonView, "RpcDamage", PhotonTargets.AllViaServer, false, new object[] {transform.name, collision.contacts [0].point});
                                 // Knocks this limb back along the contact normal, with its length
                                 // scaled by 2000.
-                                GetComponent<Rigidbody2D>().AddForceAtPosition(collision.contacts[0].normal * a, collision.contacts[0].point);
+                                GetComponent<Rigidbody2D>().AddForceAtPosition(collision.contacts[0].normal * hitForce, collision.contacts[0].point);
                             }
                         }     
                     }                    

@@ -87,10 +87,10 @@ public class Settings : MonoBehaviour
                 activedButton = gameButton;
                 break;
         }
-        var x = activedButton.colors;
-        x.normalColor = Color.gray;
-        x.highlightedColor = Color.gray;
-        activedButton.colors = x;
+        var colors = activedButton.colors;
+        colors.normalColor = Color.gray;
+        colors.highlightedColor = Color.gray;
+        activedButton.colors = colors;
         activedPanel.SetActive(true);
     }
 

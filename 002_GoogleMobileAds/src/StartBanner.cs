@@ -31,11 +31,11 @@ public class StartBanner : MonoBehaviour
 		
 		// The first three bytes of the download, the UTF-8 byte order mark, are skipped before
 		// decoding.
-		string line2 = Encoding.UTF8.GetString(w.bytes, 3, w.bytes.Length - 3);
+		string bannersText = Encoding.UTF8.GetString(w.bytes, 3, w.bytes.Length - 3);
 
 		// Entries are separated by "---"; within an entry the first line is the image address and
 		// the second is the click-through address.
-		string[] banners = line2.Split(new string[] { "---" }, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] banners = bannersText.Split(new string[] { "---" }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		for (int i = 0; i < banners.Length; i++)
 		{
@@ -53,7 +53,7 @@ public class StartBanner : MonoBehaviour
 
 		if (loadImage.texture != null && loadImage.texture.width > 10)
 		{
-			bannerImage.texture = loadImage.texture as Texture;
+			bannerImage.texture = loadImage.texture;
 			banner.SetActive(true);
 		}
 	}

@@ -66,8 +66,7 @@ public class UISlot : MonoBehaviour {
 
 	public static Texture2D GetSteamImageAsTexture2D(int iImage)
 	{
-		Texture2D ret = null;
-		return ret;
+		return null;
 	}
 
 	public void ResetSlot()
